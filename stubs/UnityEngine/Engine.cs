@@ -76,9 +76,9 @@ namespace UnityEngine
             g.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(g);
 
         // Puts objects and their children in the scene, then sends Awake to all their components.
-        internal static void Enter(params GameObject[] roots)
+        internal static void Enter(params GameObject[] objects)
         {
-            GameObject[] all = roots.SelectMany(Tree).ToArray();
+            GameObject[] all = objects.SelectMany(Tree).ToArray();
             live.AddRange(all);
             foreach (Component c in all.SelectMany(g => g.components).ToArray())
                 Send(c, "Awake");
