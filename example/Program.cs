@@ -28,15 +28,8 @@ while ((line = Console.ReadLine()) != null)
         Console.WriteLine($"unknown word: {unknown}");
         continue;
     }
-    if (play)
-    {
-        // As the menu's Play button's onClick would.
-        MainMenu menu = Engine.roots.Select(g => g.GetComponent<MainMenu>()).FirstOrDefault(m => m != null);
-        if (menu == null)
-            Console.WriteLine("play: no menu is showing");
-        else
-            menu.PlayGame();
-    }
+    if (play) // As the menu's Play button's onClick would, while the menu shows.
+        Engine.roots.Select(g => g.GetComponent<MainMenu>()).FirstOrDefault(m => m != null)?.PlayGame();
     for (int i = 0; i < frames; i++)
         Engine.RunFrame();
     Console.WriteLine($"t={Time.time:0.00} | " + string.Join(" | ", Engine.roots.Select(Describe)));

@@ -110,12 +110,17 @@ public class Character : MonoBehaviour {
     }
 
     /// <summary>
-    /// Remembers the last thing touched; Attack hits it later even if contact has ended.
+    /// Remembers the last thing touched, until contact with it ends.
     /// </summary>
     void OnCollisionEnter2D(Collision2D hit){
         en = hit.gameObject;
         enT = hit.transform;
         Debug.Log(en.ToString());
+    }
+
+    void OnCollisionExit2D(Collision2D hit){
+        if(hit.gameObject == en)
+            en = null;
     }
 
     public void Attack(){

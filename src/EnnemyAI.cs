@@ -36,6 +36,8 @@ public class EnnemyAI : MonoBehaviour
         // Reset each frame so the animation is idle unless a branch below sets movement.
         animator.SetInteger("isMoving", 0);
 
+        if (target == null)
+            target = GameObject.FindWithTag ("Player").transform;
         float distance = Vector3.Distance(transform.position, target.position);
         
         // Knockback lasts one frame and replaces all chasing and patrolling for that frame.
@@ -135,6 +137,7 @@ public class EnnemyAI : MonoBehaviour
         {
             dead = true;
             animator.SetTrigger("En_death");
+            GameManager.instance.GetComponent<Completed.EnemyManager>().enemyNumbers--;
         }
     }
 }

@@ -19,4 +19,8 @@ public class sword : MonoBehaviour {
         Debug.Log("HITTT");
         parent.SendMessage("OnCollisionEnter2D", coll);
     }
+
+    void OnCollisionExit2D(Collision2D coll) {
+        parent.SendMessage("OnCollisionExit2D", coll);
+    }
 }

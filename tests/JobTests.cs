@@ -63,6 +63,11 @@ public class JobTests
         Assert.Equal(4, Enemies.Length);
         Frames(60 * 12);
         Assert.Equal(6, Enemies.Length);
+        // Dead enemies free places; a new hero adds none past six and no second timer.
+        foreach (GameObject g in new[] { Hero, Enemies[0], Enemies[1] })
+            g.SendMessage("TakeDamage", new float[] { 9, 1 });
+        Frames(200);
+        Assert.Equal(7, Enemies.Length);
     }
 
     [Fact]
@@ -107,6 +112,12 @@ public class JobTests
         Play();
         Frames(30);
         EnnemyAI enemy = Enemies[0].GetComponent<EnnemyAI>();
+        Hero.transform.position = new Vector3(enemy.transform.position.x - 1.2f, 0);
+        Frames(1);
+        Hero.transform.position = new Vector3(0, 0);
+        Frames(1);
+        Input.mouseDown = true;
+        Frames(20);
         Hero.transform.position = new Vector3(enemy.transform.position.x - 1.2f, 0);
         Frames(1);
         Input.mouseDown = true;
@@ -190,6 +201,10 @@ public class JobTests
         Assert.Equal(4, hero.health);
         Frames(18);
         Assert.Equal(2, hero.health);
+        Frames(90);
+        Hero.transform.position = new Vector3(enemy.position.x + 2, 0);
+        Frames(1);
+        Assert.Equal(1, enemy.localScale.x);
     }
 
     [Fact]

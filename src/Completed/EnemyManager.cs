@@ -23,17 +23,16 @@ namespace Completed
 			// Fills every spawn point at once, then keeps trying to add one enemy every spawnTime
 			// seconds.
 			StartSpawning();
+			CancelInvoke("Spawn");
 			InvokeRepeating("Spawn", spawnTime, spawnTime);
 
 		}
 
 		private void StartSpawning()
 		{
-			for (int i = 0; i < spawnPoints.Length; i++)
+			for (int i = 0; i < spawnPoints.Length && enemyNumbers < 6; i++)
 			{
 				Instantiate(cacTiles, spawnPoints[i].position, spawnPoints[i].rotation);
-				// The count only ever goes up in this class, so once it reaches six no further
-				// enemies spawn.
 				enemyNumbers++;
 			}
 		}

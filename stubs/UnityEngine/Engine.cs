@@ -52,7 +52,8 @@ namespace UnityEngine
             Input.mouseDown = false;
         }
 
-        // Circles of two objects of different hierarchies that begin to overlap both get OnCollisionEnter2D.
+        // Circles of two objects of different hierarchies that begin to overlap both get OnCollisionEnter2D,
+        // and OnCollisionExit2D when they part.
         static void Contacts()
         {
             CircleCollider2D[] colliders = live.SelectMany(g => g.components).OfType<CircleCollider2D>().ToArray();
@@ -62,12 +63,12 @@ namespace UnityEngine
                     CircleCollider2D a = colliders[i], b = colliders[j];
                     if (a.transform.root == b.transform.root)
                         continue;
-                    if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius)
-                        touching.Remove((a, b));
-                    else if (touching.Add((a, b)))
+                    bool near = Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius;
+                    if (near ? touching.Add((a, b)) : touching.Remove((a, b)))
                     {
-                        a.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
-                        b.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
+                        string message = near ? "OnCollisionEnter2D" : "OnCollisionExit2D";
+                        a.gameObject.SendMessage(message, new Collision2D { gameObject = b.gameObject });
+                        b.gameObject.SendMessage(message, new Collision2D { gameObject = a.gameObject });
                     }
                 }
         }

@@ -7,6 +7,12 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        internal bool destroyed;
+
+        // As in the engine, a destroyed object, or a component of one, equals null.
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(Alive(a), Alive(b));
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        static Object Alive(Object o) => o is null || ((o as Component)?.gameObject ?? o).destroyed ? null : o;
 
         // Places a copy of a prefab in the scene and sends Awake to its components.
         public static Object Instantiate(Object original) =>
@@ -24,7 +30,10 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             foreach (GameObject g in Engine.Tree((GameObject)obj))
+            {
                 Engine.live.Remove(g);
+                g.destroyed = true;
+            }
         }
 
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
@@ -102,6 +111,8 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add((this, methodName, Time.time + time, repeatRate));
+
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
     }
 
     // No rotation in this 2D game: a child's position is its parent's plus its local offset,
