@@ -91,7 +91,7 @@ public class Character : MonoBehaviour {
         }
         else{
             // In the air horizontal speed is 1.5 times the ground speed, e.g. 6 * 1.5 = 9.
-            moveDirection.x = Input.GetAxis("Horizontal") * speed * 1.5f; ;
+            moveDirection.x = Input.GetAxis("Horizontal") * speed * 1.5f;
         }
         
         if(move_lock != 2 && controller.isGrounded && attack_lock == 1){
