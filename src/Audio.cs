@@ -7,8 +7,7 @@ public class Audio : MonoBehaviour
     {
         // Plays whatever clip the attached AudioSource holds once the object starts; needs an
         // AudioSource on the same object.
-        var source = GetComponent<AudioSource>();
-        source.Play();
+        GetComponent<AudioSource>().Play();
     }
     // Update is called once per frame
     void Update()

@@ -130,8 +130,7 @@ public class Character : MonoBehaviour {
             Debug.Log("HIT");
             // Second element is the signed x offset to the target, which the receiver uses to pick
             // the knockback side.
-            float[] tmp = {damage, enT.position.x - transform.position.x};
-            en.SendMessage("TakeDamage", tmp);
+            en.SendMessage("TakeDamage", new float[] {damage, enT.position.x - transform.position.x});
         }
     }
 

@@ -22,8 +22,7 @@ public class EnnemyAI : MonoBehaviour
     void Start ()
     {
         // Requires an object tagged Player at start, or target is null and Update fails.
-        GameObject player = GameObject.FindWithTag ("Player");
-        target = player.transform;
+        target = GameObject.FindWithTag ("Player").transform;
         animator = GetComponent<Animator>();
 
         next = 0;
@@ -77,8 +76,7 @@ public class EnnemyAI : MonoBehaviour
                         animator.SetTrigger("attaking");
                         // The int damage is widened to float to fit the shared float[] {damage, x
                         // offset} message format.
-                        float[] tmp = {damage, target.transform.position.x - transform.position.x};
-                        target.SendMessage("TakeDamage", tmp);
+                        target.SendMessage("TakeDamage", new float[] {damage, target.transform.position.x - transform.position.x});
                         lastAttackTime = Time.time;
                     }
                 }

@@ -12,9 +12,7 @@ namespace Completed
 			// Picks a hero prefab at random; playerTile must not be empty.
 			int playerIndex =  Random.Range(0, playerTile.Length);
 
-			GameObject thisPlayer = playerTile[playerIndex];
-			
-			Instantiate(thisPlayer, spawnPoint.position, spawnPoint.rotation);
+			Instantiate(playerTile[playerIndex], spawnPoint.position, spawnPoint.rotation);
 
 		}
 	}
