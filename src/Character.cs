@@ -17,8 +17,8 @@ public class Character : MonoBehaviour {
     private float bumpVal = 0f;
     public float health = 6;
     public float damage = 1.5f;
-    GameObject en;
-    Transform enT;
+    GameObject touched;
+    Transform touchedTransform;
 
     // Use this for initialization
     void Start () {
@@ -113,36 +113,36 @@ public class Character : MonoBehaviour {
     /// Remembers the last thing touched, until contact with it ends.
     /// </summary>
     void OnCollisionEnter2D(Collision2D hit){
-        en = hit.gameObject;
-        enT = hit.transform;
-        Debug.Log(en.ToString());
+        touched = hit.gameObject;
+        touchedTransform = hit.transform;
+        Debug.Log(touched.ToString());
     }
 
     void OnCollisionExit2D(Collision2D hit){
-        if(hit.gameObject == en)
-            en = null;
+        if(hit.gameObject == touched)
+            touched = null;
     }
 
     public void Attack(){
         animator.SetTrigger("attaking");
-        if(en != null && en.ToString().Contains("Ennemy"))
+        if(touched != null && touched.ToString().Contains("Ennemy"))
         {
             Debug.Log("HIT");
             // Second element is the signed x offset to the target, which the receiver uses to pick
             // the knockback side.
-            en.SendMessage("TakeDamage", new float[] {damage, enT.position.x - transform.position.x});
+            touched.SendMessage("TakeDamage", new float[] {damage, touchedTransform.position.x - transform.position.x});
         }
     }
 
-    public void TakeDamage(float[] tmp){
+    public void TakeDamage(float[] hit){
         // Hits inside the one-second invincibility window are ignored, but the death check below
         // still runs.
         if(Time.time - lastHit > invincibilityDelay){
             bumpVal = 2;
-            if(tmp[1] < 0){
+            if(hit[1] < 0){
                 bumpVal = -2;
             }
-            health -= tmp[0];
+            health -= hit[0];
             animator.SetTrigger("take_damage");
             bumpLock = true;
             lastHit = Time.time;

@@ -118,17 +118,17 @@ public class EnnemyAI : MonoBehaviour
         }
     }
 
-    public void TakeDamage(float[] tmp){
+    public void TakeDamage(float[] hit){
         // Hits on a dead enemy are ignored so the death trigger fires only once.
         if(health <= 0){
             return;
         }
         Debug.Log("Enemy hit");
         bumpVal = 2;
-        if(tmp[1] < 0){
+        if(hit[1] < 0){
             bumpVal = -2;
         }
-        health -= tmp[0];
+        health -= hit[0];
         animator.SetTrigger("take_damage");
         bumpLock = true;
         if (health <= 0)
